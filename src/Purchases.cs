@@ -49,9 +49,10 @@ public class Purchases : MonoBehaviour, IGSSInAppPurchases
         ConsoliGSSUtills.showRewardedVideo();
     }
 
-    //Rewarded Video Ads Callback
+    //Rewarded Video Ads Callback: marks the video as watched, so GameController.ContinueGame grants the extra life
     public void onRewardedVideoAdCompleted()
     {
+        AdsController.isRewardedVideoSuccess = true;
         Debug.Log("Rewarded Video Ad Shown...User shall be reawarded Here.");
     }
 }
