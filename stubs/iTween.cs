@@ -53,10 +53,11 @@ public class iTween : MonoBehaviour
     {
         if (elapsed >= duration) return;
         elapsed += Time.deltaTime;
-        float t = Math.Min(elapsed / duration, 1);
+        if (elapsed > duration - 1e-4f) elapsed = duration;
+        float t = elapsed / duration;
         const float back = 1.70158f;
         float eased = ease == EaseType.easeOutBack ? 1 + (t - 1) * (t - 1) * ((back + 1) * (t - 1) + back)
             : ease == EaseType.easeInBack ? t * t * ((back + 1) * t - back) : t;
-        Value = from + (to - from) * eased;
+        Value = t < 1 ? from + (to - from) * eased : to;
     }
 }
