@@ -147,6 +147,8 @@ public static class Scenes
         game.boxParent = Make("BoxParent", null, 0, -3);
         var shooter = Make("Box", game.boxParent.transform);
         shooter.AddComponent<Rigidbody2D>();
+        // The Box's own trigger spans the screen width (orthographic size 5 at 1080 x 1920), so it
+        // counts every block that passes the shooter alive and takes the boosters.
         Trigger(shooter, 10 * 1080 / 1920f, 0.5f);
         var box = shooter.AddComponent<Box>();
         box.box = Make("box", shooter.transform, 0, 0, "Box");

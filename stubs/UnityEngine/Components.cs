@@ -8,9 +8,9 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float mass = 1;
 
-        public void AddForce(Vector2 force) => velocity = velocity + force * (0.02f / mass);
+        /// <summary>One physics step of the force on a body of mass 1.</summary>
+        public void AddForce(Vector2 force) => velocity = velocity + force * 0.02f;
         public void MovePosition(Vector2 position) => transform.position = new Vector3(position.x, position.y, transform.position.z);
     }
 

@@ -40,9 +40,9 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            NextFrame();
-            NextFrame();
-            held = false;
+            pressedKeys.Clear();
+            keysDown.Clear();
+            pressedMouse = mouseDown = held = false;
         }
     }
 
