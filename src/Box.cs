@@ -42,6 +42,18 @@ public class Box : MonoBehaviour
     }
 
     /// <summary>
+    /// A touch can begin on a frame with no physics step (or while time is stopped), so its start
+    /// is also read here, every frame; the drag itself is left to FixedUpdate.
+    /// </summary>
+    private void Update()
+    {
+        if (Input.GetMouseButtonDown(0))
+        {
+            mousePreviousPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        }
+    }
+
+    /// <summary>
     /// Input is read here, so a drag moves the shooter once per physics step, only along x.
     /// </summary>
     private void FixedUpdate()

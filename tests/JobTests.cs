@@ -113,6 +113,15 @@ public class JobTests : GameTest
         Host.Release();
         Assert.Equal(1, Find("Box").transform.position.x, 3);
         Assert.Equal(-3, Find("Box").transform.position.y, 3);
+
+        // A touch that begins while no physics step runs starts a new drag where it lands.
+        Click("Pause");
+        Host.Press(540, 500);
+        Host.Step();
+        Click("Resume");
+        Host.Run(0.1f);
+        Host.Release();
+        Assert.Equal(1, Find("Box").transform.position.x, 3);
     }
 
     [Fact]
