@@ -353,6 +353,7 @@ public class GameController : Singleton<GameController>
    
     public void Quit()
     {
+        isQuit = true;
         SoundController._SC.PlayQuit();
         popupBG.SetActive(true);
         QUIT_PANEL.SetActive(true);        

@@ -302,6 +302,9 @@ public class JobTests : GameTest
         Assert.True(Find("QuitPanel").activeSelf);
         Assert.Equal(0, Time.timeScale);
         Assert.Contains("ad: interstitial 4", Host.log);
+        Host.Key(KeyCode.Escape);
+        Host.Step();
+        Assert.Single(Host.log, line => line == "ad: interstitial 4");
         Click("QuitNo");
         Assert.False(Find("QuitPanel").activeSelf);
         Assert.Equal(1, Time.timeScale);
