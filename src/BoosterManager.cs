@@ -68,7 +68,7 @@ public class BoosterManager : MonoBehaviour {
 				GameObject go = Instantiate (boosters [boosterNum]);
 				go.transform.parent = transform;
 				go.transform.localScale = Vector3.one;
-				float xPos = xPositions [Random.Range (0, xPositions.Length - 1)];
+				float xPos = xPositions [Random.Range (0, xPositions.Length)];
 				// The booster goes at least 2 units above this row and 2 below the next row,
 				// rounded to a whole unit. A row at 10 with blockDiff 6 gives 12 to 14.
 				float random = Mathf.RoundToInt(Random.Range(YPos + 2,YPos + (GameController.instance.blockDiff-2)));

@@ -417,10 +417,10 @@ public class GameController : Singleton<GameController>
 
     public void ContinueGame()
     {
-        Analytics.CustomEvent("RewardedSuccess");
-        FirebaseAnalytics.LogEvent("RewardedResult", "Rewarded", "Success");
         if (AdsController.isRewardedVideoSuccess)
         {
+            Analytics.CustomEvent("RewardedSuccess");
+            FirebaseAnalytics.LogEvent("RewardedResult", "Rewarded", "Success");
             isCountdown = false;
             iTween.ScaleTo(ONEMORELIFE, iTween.Hash("scale", Vector3.zero, "time", 0.3f, "islocal", true,
                      "easetype", iTween.EaseType.easeInBack));
