@@ -40,7 +40,7 @@ public class BlockGenerator : MonoBehaviour {
 		int num = -1;
 		// In five-block mode, one random child gets a number below max/2 and the rest get numbers
 		// from max/2 up.
-		int removeIndex = Random.Range (0, blockParent.childCount);
+		int lowNumberIndex = Random.Range (0, blockParent.childCount);
 		for (int i = 0; i < blockParent.childCount; i++) 
 		{
 			if (!isFiveBlock)
@@ -49,7 +49,7 @@ public class BlockGenerator : MonoBehaviour {
 			}
 			else
 			{
-				if (i != removeIndex)
+				if (i != lowNumberIndex)
 				{
 					num = Random.Range (GameController.instance.maxBlockNumber/2, GameController.instance.maxBlockNumber);
 				}

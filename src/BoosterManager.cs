@@ -32,7 +32,7 @@ public class BoosterManager : MonoBehaviour {
 			{
 				isBooster = false;
 				boosterTime = totalBoosterTime;
-				Box.instance.StopPowerupSplash();
+				Box.instance.StopPowerupFlash();
 				// Only the first set flag in this order is reset.
 				if (isBallMultiply)
 				{
@@ -71,8 +71,8 @@ public class BoosterManager : MonoBehaviour {
 				float xPos = xPositions [Random.Range (0, xPositions.Length)];
 				// The booster goes at least 2 units above this row and 2 below the next row,
 				// rounded to a whole unit. A row at 10 with blockDiff 6 gives 12 to 14.
-				float random = Mathf.RoundToInt(Random.Range(YPos + 2,YPos + (GameController.instance.blockDiff-2)));
-				go.transform.localPosition = new Vector3 (xPos, random, 0);
+				float boosterYPos = Mathf.RoundToInt(Random.Range(YPos + 2,YPos + (GameController.instance.blockDiff-2)));
+				go.transform.localPosition = new Vector3 (xPos, boosterYPos, 0);
 
 			}
 		}

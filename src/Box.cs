@@ -236,7 +236,7 @@ public class Box : MonoBehaviour
         BoxFlash.SetActive(true);
     }
 
-    public void StopPowerupSplash()
+    public void StopPowerupFlash()
     {
         BoxFlash.SetActive(false);
     }
@@ -251,7 +251,7 @@ public class Box : MonoBehaviour
     /// Used after a rewarded continue. Clearing both positions drops the old drag, and box is shown
     /// again because DestroyBox hid it.
     /// </summary>
-    public void SetBlockForContinueGame()
+    public void SetBoxForContinueGame()
     {
         mousePreviousPos = Vector3.zero;
         mouseCurrentPos = Vector3.zero;

@@ -425,7 +425,7 @@ public class GameController : Singleton<GameController>
             iTween.ScaleTo(ONEMORELIFE, iTween.Hash("scale", Vector3.zero, "time", 0.3f, "islocal", true,
                      "easetype", iTween.EaseType.easeInBack));
 
-            Box.instance.SetBlockForContinueGame();
+            Box.instance.SetBoxForContinueGame();
             //check blocks in the scene
             BlockGenerator.instance.PositionBlocksForContinueGame();
             canContinue = true;
