@@ -46,8 +46,7 @@ public class Block : MonoBehaviour {
 					else
 					{
 						GameController.instance.IncreaseScore(blockNo);
-						// This is always zero, which takes the break branch.
-						SetBlockColor(blockNo - blockNo);
+						SetBlockColor(0);
 					}
 				}
 				
@@ -76,7 +75,7 @@ public class Block : MonoBehaviour {
 			numberText.text = number.ToString();
 			// For example, blockNo 25 with TotalNumbers 50 gives the colour halfway between
 			// startColor and endColor.
-			float ratioDivided = (float)blockNo / (float)GameController.instance.TotalNumbers;
+			float ratioDivided = (float)blockNo / GameController.instance.TotalNumbers;
 			blockSprite.color = Color.Lerp(GameController.instance.startColor, GameController.instance.endColor, ratioDivided);
 		}
 		else

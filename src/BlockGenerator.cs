@@ -31,7 +31,7 @@ public class BlockGenerator : MonoBehaviour {
 		// A booster is offered on every second recycled row, subject to InstantiateBooster's own
 		// roll.
 		if (canSpawn % 2 == 0)
-			BoosterManager._instance.InstantiateBooster (blockParent.transform.localPosition.y);
+			BoosterManager._instance.InstantiateBooster (blockParent.localPosition.y);
 		
 	}
 

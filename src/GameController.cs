@@ -192,14 +192,14 @@ public class GameController : Singleton<GameController>
 
     public void DecreaseBallSize()
     {
-        activeBalls.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
+        activeBalls.localScale = new Vector3(0.7f, 0.7f, 0.7f);
     }
 
     public void PlayBlockBreakParticle(Transform block)
     {
         // Puts the particles at the bottom edge of the block.
-        blockBreakParticle.transform.position = new Vector3(block.transform.position.x,
-                                                            block.transform.position.y - blockHeight/2,
+        blockBreakParticle.transform.position = new Vector3(block.position.x,
+                                                            block.position.y - blockHeight/2,
                                                             0f);
         blockBreakParticle.Play();
     }
@@ -250,16 +250,15 @@ public class GameController : Singleton<GameController>
             isNewHighScore = true;
         }
 
-        double currScore = score;
         if (score >= 1000)
         {
             // Example: 1234 shows as "1.23 K". 1500 shows as "1.5 K", because double.ToString
             // drops trailing zeros.
-            scoreText.text = IntToKValue(currScore).ToString() + " K";
+            scoreText.text = IntToKValue(score).ToString() + " K";
         }
         else
         {
-            scoreText.text = currScore.ToString();
+            scoreText.text = score.ToString();
         }
     }
 

@@ -38,10 +38,9 @@ public class UpgradePopup : MonoBehaviour
         {
             speed_PTS = GameController.instance.levelPTS[currentSpeedLevel];
 
-            double temp = speed_PTS;
-            if (temp >= 1000)
+            if (speed_PTS >= 1000)
             {
-                speedUpgrade_PTS.text = GameController.instance.IntToKValue(temp) + "K" + " PTS";
+                speedUpgrade_PTS.text = GameController.instance.IntToKValue(speed_PTS) + "K" + " PTS";
             }
             else
             {
@@ -59,10 +58,9 @@ public class UpgradePopup : MonoBehaviour
         {
             power_PTS = GameController.instance.levelPTS[currentPowerLevel];
 
-            double temp = power_PTS;
             if (power_PTS >= 1000)
             {
-                powerUpgrade_PTS.text = GameController.instance.IntToKValue(temp) + "K" + " PTS";
+                powerUpgrade_PTS.text = GameController.instance.IntToKValue(power_PTS) + "K" + " PTS";
             }
             else
             {
@@ -77,16 +75,13 @@ public class UpgradePopup : MonoBehaviour
         // Point totals of 1000 or more are shown in K form, others as plain numbers.
         availablePTS = MyUtils.GetInt(MyConstants.PTS);
 
-        double x = availablePTS;
-        if (x >= 1000)
+        if (availablePTS >= 1000)
         {
-            double temp = availablePTS;
-            temp = GameController.instance.IntToKValue(temp);
-            PTS_text.text = GameController.instance.IntToKValue(x) + "K" + " PTS";
+            PTS_text.text = GameController.instance.IntToKValue(availablePTS) + "K" + " PTS";
         }
         else
         {
-            PTS_text.text = x + " PTS";
+            PTS_text.text = availablePTS + " PTS";
         }
 
         // Levels are stored from zero and shown from one.
@@ -125,8 +120,7 @@ public class UpgradePopup : MonoBehaviour
                 {
                     MyUtils.SetBool(MyConstants.IS_MAX_SHOOT_RATE, true);
                 }
-                float newSpeed = MyUtils.GetFloat(MyConstants.SHOOTING_SPEED);
-                MyUtils.SetFloat(MyConstants.SHOOTING_SPEED, (newSpeed + 0.5f));
+                MyUtils.SetFloat(MyConstants.SHOOTING_SPEED, (previousSpeed + 0.5f));
                 MyUtils.SetInt(MyConstants.SHOOTING_SPEED_LEVEL, (currentSpeedLevel + 1));
                 // Points are taken off after the new level is saved; SetPopup then reloads level,
                 // cost and balance.

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 
 namespace Unity.IO.Compression
 {
@@ -34,11 +33,11 @@ namespace Unity.IO.Compression
             if (isFinal)
             {
                 // Header bits: BFINAL in the low bit and block type 00 (stored) above it.
-                output.WriteBits(3, (uint)(0x01));
+                output.WriteBits(3, 0x01);
             }
             else
             {
-                output.WriteBits(3, (uint)(0x00));
+                output.WriteBits(3, 0x00);
             }
             // Stored-block lengths must begin on a byte boundary, so pending bits are padded out
             // before them.
