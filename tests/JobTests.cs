@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of ../shared/jobs.md, each through the scene that example/ builds.</summary>
+/// <summary>One test a job of the game, each through the scene that example/ builds.</summary>
 public class JobTests : GameTest
 {
     [Fact]
